@@ -3,7 +3,25 @@ using System.Collections.Generic;
 // ReSharper disable InconsistentNaming
 
 public partial class RMScript : RandomMap {
+    private bool _bIsRepeat;
+    private bool _bIsElite;
+    private bool _bIsLegendary;
+    private bool _isMapCoop;
+    private bool _isJol;
+    private bool _isStarter;
+    private int _questId;
+    private int _mainPlayerId;
+    private int _coopPlayerId;
+    private string _locQuestAreaC;
+    private string _allyLocation;
+    private string _unloadLocation;
+
     #region DPS & Special enemy settings
+
+    private void SetupAiEnemy(bool bIsRepeat, bool bIsElite, bool bIsLegendary, int nTeam) {
+        AddDPSHandlers(bIsRepeat, bIsElite, bIsLegendary, nTeam);
+        AddSpecialEnemyBoosts(bIsElite, bIsLegendary, nTeam);
+    }
 
     private void AddDPSHandlers(bool bIsRepeat, bool bIsElite, bool bIsLegendary, int nTeam) {
         // Player 0 is skipped here, so only players 1 and up can receive DPS handlers, while the
@@ -428,7 +446,7 @@ public partial class RMScript : RandomMap {
     /// MaintainCount and UnitCount are passed through unchanged; the unit type is picked at random
     /// for the given stage.
     /// </summary>
-    private UnitDataSet GetRandomArmy(int player, int howMany, int maxCount, EnumGameOfUnit stage) {
+    private UnitDataSet GetRandomArmy(int player, int howMany, int maxCount, EnumGameOfUnit stage = EnumGameOfUnit.Early) {
         var unitType = GetRandomUnit(player, stage);
 
         return new UnitDataSet {
