@@ -265,7 +265,7 @@ public partial class RMScript : RandomMap
 		UtilsWA_SpawnTransport(nDelay, 3,  boatName, units, waypoints, unloadWaypoints, endWaypoint);
 	}
 	
-	private void Sprawns()
+	private void Player9Spawns()
 	{
 		// These assignments overwrite the same fields StartQuestArmies sets, and here
 		// _allyLocation points to Quest_Area_D instead of Quest_Area_E. Later transports and

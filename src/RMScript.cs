@@ -7,7 +7,7 @@ public partial class RMScript : RandomMap {
     private bool _bIsElite;
     private bool _bIsLegendary;
     private bool _isMapCoop;
-    private bool _isJol;
+    private bool _isJot;
     private bool _isStarter;
     private int _questId;
     private int _mainPlayerId;
@@ -352,13 +352,11 @@ public partial class RMScript : RandomMap {
         if (_bIsLegendary)
             TriggerEffect_QuestVarSet("legendary");
 
-        _isJol = VariableGet("IsJot", false);
+        _isJot = VariableGet("IsJot", false);
         _isStarter = VariableGet("IsStarter", false);
 
-        // The map variable is named IsJot while the field is _isJol; both are used here exactly as
-        // named.
-        if (_isJol)
-            Sprawns();
+        if (_isJot)
+            Player9Spawns();
 
         if (_isStarter) {
             // Respawn starts inactive; the Wait trigger, which is active and looping, fires it
