@@ -361,28 +361,28 @@ public partial class RMScript : RandomMap {
         if (_isStarter) {
             // Respawn starts inactive; the Wait trigger, which is active and looping, fires it
             // after 30 time units.
-            var heroStart = CreateTrigger("Respawn", false, false);
+            var respawnTrigger = CreateTrigger("Respawn", false, false);
             // The hero is redeployed only once player 1 has no NPC_NorthernHero01 left, 15 time
             // units after Respawn fires.
             TriggerCondition_PlayerUnitCount(1, "NPC_NorthernHero01", nCompare: "==", 0);
 
-            var wararound = CreateTrigger("Wait", true, true);
+            var waitTrigger = CreateTrigger("Wait", true, true);
 
             TriggerCondition_Timer(30);
 
             var heroArmy = CreateArmy(1, "HeroArmy");
             var locationHero =
                 UtilsAH_ConvertAreaToTriggerString("Player1");
-            SwitchToTrigger(heroStart);
+            SwitchToTrigger(respawnTrigger);
             TriggerCondition_Timer(15);
             TriggerEffect_ArmyDeploy(1, heroArmy, "NPC_NorthernHero01", locationHero);
             TriggerEffect_FlareMinimap(1, 2.0F, locationHero);
             // Respawn re-arms Wait and Wait re-arms Respawn, so the hero check cycles for the
             // whole game.
-            TriggerEffect_FireEvent(wararound);
+            TriggerEffect_FireEvent(waitTrigger);
 
-            SwitchToTrigger(wararound);
-            TriggerEffect_FireEvent(heroStart);
+            SwitchToTrigger(waitTrigger);
+            TriggerEffect_FireEvent(respawnTrigger);
 
             StartQuestArmies();
         }
