@@ -220,9 +220,7 @@ public partial class RMScript : RandomMap
 	/// </summary>
 	private void SpawnStarterQuestArmy(int playerId, UnitDataSet thisUnit, float nDelay)
 	{
-		List<UnitDataSet> newList = new List<UnitDataSet>(){thisUnit};
-
-		SpawnStarterQuestArmy(playerId, newList, nDelay);
+		SpawnStarterQuestArmy(playerId, new List<UnitDataSet>(){thisUnit}, nDelay);
 	}
 	
 	private void SpawnStarterQuestArmy(int playerId, List<UnitDataSet> units, float nDelay)
@@ -247,9 +245,7 @@ public partial class RMScript : RandomMap
 	/// </summary>
 	private void TransportArmy(UnitDataSet thisUnit, float nDelay)
 	{
-		List<UnitDataSet> newList = new List<UnitDataSet>(){thisUnit};
-
-		TransportArmy(newList, nDelay);
+		TransportArmy(new List<UnitDataSet>(){thisUnit}, nDelay);
 	}
 	
 	private void TransportArmy(List<UnitDataSet> units, float nDelay)

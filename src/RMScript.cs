@@ -144,27 +144,23 @@ public partial class RMScript : RandomMap {
                 }
 
                 if (upgradeTech) {
-                    var speed = 480.0f;
-                    var speed2 = 900.0f;
-                    var speed3 = 1200.0f;
-                    var speed4 = 1800.0f;
+                    var time1 = 480.0f;
+                    var time2 = 900.0f;
+                    var time3 = 1200.0f;
+                    var time4 = 1800.0f;
                     // On legendary every tech tier is reached in half the time, for example 480
                     // becomes 240 and 1800 becomes 900.
                     if (bIsLegendary) {
-                        speed = 240.0f;
-                        speed2 = 450.0f;
-                        speed3 = 600.0f;
-                        speed4 = 900.0f;
+                        time1 = 240.0f;
+                        time2 = 450.0f;
+                        time3 = 600.0f;
+                        time4 = 900.0f;
                     }
 
-                    var techLevel1 = new TechLevelSet(1);
-                    var techLevel2 = new TechLevelSet(2);
-                    var techLevel3 = new TechLevelSet(3);
-                    var techLevel4 = new TechLevelSet(4);
-                    UtilsCH_UpgradeTech(i, techLevel1, speed);
-                    UtilsCH_UpgradeTech(i, techLevel2, speed2);
-                    UtilsCH_UpgradeTech(i, techLevel3, speed3);
-                    UtilsCH_UpgradeTech(i, techLevel4, speed4);
+                    UtilsCH_UpgradeTech(i, new TechLevelSet(1), time1);
+                    UtilsCH_UpgradeTech(i, new TechLevelSet(2), time2);
+                    UtilsCH_UpgradeTech(i, new TechLevelSet(3), time3);
+                    UtilsCH_UpgradeTech(i, new TechLevelSet(4), time4);
                 }
             }
     }
@@ -445,12 +441,10 @@ public partial class RMScript : RandomMap {
     /// for the given stage.
     /// </summary>
     private UnitDataSet GetRandomArmy(int player, int howMany, int maxCount, EnumGameOfUnit stage = EnumGameOfUnit.Early) {
-        var unitType = GetRandomUnit(player, stage);
-
         return new UnitDataSet {
             MaintainCount = maxCount,
             UnitCount = howMany,
-            UnitType = unitType
+            UnitType = GetRandomUnit(player, stage)
         };
     }
 
